@@ -1,0 +1,294 @@
+using System;
+using Welririx.Core;
+using Welririx.Core.Business;
+using Welririx.Core.Web;
+using Welririx.UI.Web;
+using Welririx.UI.Web.Controls;
+using Welririx.UI.Web.Serialization;
+using Welririx.UI.Web.StateManagement;
+
+namespace Welririx.Core.Messaging
+{
+    public class OutboundMessagingLogInfoViewerApplet : InfoViewerApplet
+    {
+        #region AppletResultCodes
+        public struct AppletResultCodes
+        {
+            public const long NULLComponent = 0;
+            public const long FAILEDOperation = 1;
+            public const long NULLControl = 2;
+            public const long NOTFOUNDControl = 3;
+            public const long NULLOutboxEntryLogKey = 4;
+        }
+        #endregion
+
+        #region Constants
+
+        // Comp Name 
+        private const string m_OUTBOXENTRYLOG = "OutboxEntryLog";
+
+        // State Name 
+        private const string m_OUTBOXENTRYLOGKEY = "OutboxEntryLogKey";
+
+        // Window
+        private const string m_OUTBOUNDMESSAGINGLOGINFOVIEWERPage = "OutboundMessagingLogInfoViewer.aspx";
+        private const string _INFORMATIONTAB = "/OutboundMessagingLogInfoViewer_Information.ascx";
+        private const string _MESSAGEXMLTAB = "/OutboundMessagingLogInfoViewer_MessageXml.ascx";
+        private const string m_MESSAGEXMLEditBox = "ebXml";
+
+        // Window Dimensions
+        private const int _WIDTH = 800;
+        private const int _HEIGHT = 600;
+
+        // Zenralio Code Name
+        private const int accid_ModifyMessage = 42712;
+
+        #endregion
+
+        #region Abstract Method Implementations
+
+        protected override string PageUrl
+        {
+            get
+            {
+                return this.PagePath + "/" + m_OUTBOUNDMESSAGINGLOGINFOVIEWERPage;
+            }
+        }
+
+        #endregion
+
+        #region SetDefaultValue Rule
+
+        /// <summary>
+        /// Initializes the values of the match conditions used to open a new component.
+        /// This is a default rule that applet will follow while entering new.
+        /// </summary>
+        protected override Result SetDefaultValues()
+        {
+            Result result = Result.Success;
+            result += base.SetDefaultValues();
+
+            if (result.IsSuccess)
+            {
+                // Add the record to the component collection.
+                IOutboxEntryLog componentOutboxEntryLog = NewComponent<IOutboxEntryLog>(CurrentUser);
+                if (componentOutboxEntryLog != null)
+                {
+                    CompList.Add(componentOutboxEntryLog, m_OUTBOXENTRYLOG);
+                }
+            }
+
+            return result;
+        }
+
+        #endregion
+
+
+        protected override void CleanUpStateSettings()
+        {
+            base.CleanUpStateSettings();
+            this.ClearStateValue(m_OUTBOXENTRYLOGKEY);
+        }
+
+
+        #region View Initializer
+
+        /// <summary>
+        /// This method initializes outbound messaging log viewer.
+        /// </summary>
+        public Result InitView(object outboxEntryLogKey)
+        {
+            Result result = Result.Success;
+
+            if (outboxEntryLogKey != null)
+            {
+                result += InitInfoViewer(outboxEntryLogKey, m_OUTBOXENTRYLOG);
+
+                if (result.IsSuccess)
+                {
+                    // Save the outbox entry log key in state.
+                    this.SaveStateValue(m_OUTBOXENTRYLOGKEY, outboxEntryLogKey);
+                    result += OpenWindow(this.PageUrl, _WIDTH, _HEIGHT);
+                }
+            }
+            else
+            {
+                result += new Result(this, AppletResultCodes.NULLOutboxEntryLogKey, ResultSeverity.Error, "Invalid Outbox Entry Log Key in InitView()");
+            }
+
+            return result;
+        }
+
+        /// <summary>
+        /// This method renders the outbound messaging viewer by populating its child controls
+        /// with data.
+        /// </summary>
+        protected override Result InitialLoad()
+        {
+            Result result = Result.Success;
+
+            // Load common controls.
+            result += base.InitialLoad();
+
+            // Only render if all pages and fields that are needed loaded correctly
+            if (result.IsSuccess)
+            {
+                // Load Outbound Entry Log Detail tab.
+                result += this.RenderOutboundMessagingLogInfoViewerPage();
+            }
+
+            return result;
+        }
+        #endregion
+
+        #region Tab Event Handlers
+
+        /// <summary>
+        /// Dummies function to avoid ecliptic error on applet when tab change
+        /// </summary>
+        public Result DummyTabFill(params object[] keys)
+        {
+            Result result = Result.Success;
+            return result;
+        }
+
+        /// <summary>
+        /// Handler for Select event of Information tab.
+        /// </summary>
+        public Result OnSelectInformationTab(params object[] keys)
+        {
+            Result result = Result.Success;
+
+            if (keys.Length > NullDefault.IntDefault)
+            {
+                string pageName = Converter.CastToString(keys[0]);
+
+                // Disable Edit Button For tab Information
+                result += DisableNavigationButton("btnEdit", true);
+
+                result += this.FillTab(base.VContext.SourceID, pageName, this.PagePath + _INFORMATIONTAB);
+            }
+
+            return result;
+        }
+
+        /// <summary>
+        /// Handler for Select event of MessageXml tab.
+        /// </summary>
+        public Result OnSelectXmlTab(params object[] keys)
+        {
+            Result result = Result.Success;
+
+            if (keys.Length > NullDefault.IntDefault)
+            {
+                string pageName = Converter.CastToString(keys[0]);
+
+                // Enable Edit Button For tab MessageXml
+                result += DisableNavigationButton("btnEdit", false);
+
+                result += this.FillTab(base.VContext.SourceID, pageName, this.PagePath + _MESSAGEXMLTAB);
+            }
+
+            return result;
+        }
+
+        public Result OnShowFormattedXml()
+        {
+            // Create the result.
+            Result result = Result.Success;
+           
+            // Get the outbox entry log
+            IOutboxEntryLog outboxEntryLog = CompList.GetByID(m_OUTBOXENTRYLOG) as IOutboxEntryLog;
+
+            // Add command to open new non-welririx window
+            if (outboxEntryLog != null)
+            {
+                // Build an absolute url
+                string path = HttpUtility.UrlCombine(this.PagePath, string.Format("MessageXmlViewer.aspx?moniker={0}&property={1}&key={2}", 
+                    HttpUtility.UrlEncode(outboxEntryLog.MonikerName),
+                    "Xml.MessageData", 
+                    HttpUtility.UrlEncode(Converter.CastToString(outboxEntryLog.PrimaryKey))));
+                // Add the command to the page
+                result = Page.AddCommand(new CmdOpenNonWelririxWindow(path, _WIDTH, _HEIGHT, false, false));
+            }
+
+            // Return the result.
+            return result;
+        }
+
+        public override Result DefaultUpdateRule()
+        {
+            Result result = Result.Success;
+
+            // Validate Page Controls
+            if (ValidatePageControls())
+            {
+                IOutboxEntryLog outboundMessagingLogInfoViewerOutboxEntryLog = CompList.GetByID(m_OUTBOXENTRYLOG) as IOutboxEntryLog;
+
+                // Update the modified properties.
+                if (outboundMessagingLogInfoViewerOutboxEntryLog != null && outboundMessagingLogInfoViewerOutboxEntryLog.OutboxEntryLogKey > 1) //1 += componenet is saved.
+                {
+                    outboundMessagingLogInfoViewerOutboxEntryLog.MessageModifiedDateTime = DateTime.Now;
+                    outboundMessagingLogInfoViewerOutboxEntryLog.MessageModifiedBy = CurrentUser.UserName;
+                }
+                // Update the record and databind the controls.
+                if (result.IsSuccess)
+                {
+                    result += base.DefaultUpdateRule();
+                }
+            }
+            return result;
+        }
+        #endregion
+
+        #region Methods
+
+        /// <summary>
+        /// The method
+        ///		1) retrieves outbox entry log's key from State
+        ///		2) assigns it to the OutboxEntryLogKey property of the OutboxEntryLog component
+        ///		3) loads the OutboxEntryLog component
+        /// </summary>
+        private Result RenderOutboundMessagingLogInfoViewerPage()
+        {
+            Result result = Result.Success;
+
+            // Load the OutboxEntryLog Component
+            IOutboxEntryLog componentOutboxEntryLog = CompList.GetByID(m_OUTBOXENTRYLOG) as IOutboxEntryLog;
+
+            if (componentOutboxEntryLog != null)
+            {
+                // Load the OutboxEntryLog component with the appropriate keys
+                object outboxEntryLogKey = GetStateValue(m_OUTBOXENTRYLOGKEY);
+                if (outboxEntryLogKey != null)
+                {
+                    componentOutboxEntryLog.OutboxEntryLogKey = Converter.CastToLong(outboxEntryLogKey);
+                    // Load the component.
+                    result += componentOutboxEntryLog.LoadByKey();
+                }
+            }
+            else
+            {
+                result += new Result(this, AppletResultCodes.NULLComponent, ResultSeverity.Error, "Null object OutboxEntryLog in CompList in RenderOutboundMessagingLogInfoViewerPage().");
+            }
+
+            return result;
+
+        }
+
+        /// <summary>
+        /// Disables/Enables the button id by name
+        /// </summary>
+        private Result DisableNavigationButton(string buttonName, bool disable)
+        {
+            Result result = Result.Success;
+
+            // Disable the button
+            result += this.Page.AddCommand(new CmdSetInternalButtonDisabled(buttonName, disable));
+
+            return result;
+        }
+
+        #endregion
+    }
+}

@@ -4,7 +4,6 @@ using System.Web.UI;
 using System.Web.UI.HtmlControls;
 using Welririx.Core.Business;
 using Welririx.UI.Web.Controls;
-using Welririx.UI.Web.StateManagement;
 
 
 namespace Welririx.Core.Messaging

@@ -4,8 +4,6 @@ using Welririx.Core.Business;
 using Welririx.Core.Web;
 using Welririx.UI.Web;
 using Welririx.UI.Web.Controls;
-using Welririx.UI.Web.Serialization;
-using Welririx.UI.Web.StateManagement;
 
 namespace Welririx.Core.Messaging
 {

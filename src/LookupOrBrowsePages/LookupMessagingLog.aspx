@@ -11,7 +11,9 @@
 <body>
 	<form id="Form1" method="post" runat="server">
 		<uie:navbar id="nbLookupMessageLogs" CenterGrow="False" text="Lookup Messages" runat="server">
-			<uie:button id="btnSearch" runat="server" />
+			<uie:button id="btnSearch" runat="server">
+				<uie:CmdCallAppletMethod Method="OnClickSearch" runat="server" />
+			</uie:button>
 			<uie:button id="btnAction" runat="server"  />
 			<uie:button id="btnPrint" runat="server" disabled="False" />
 			<uie:button id="btnSpacer" runat="server" />
@@ -31,14 +33,21 @@
 			return false;
 					]]>
 				</clientsidescript>
+				<uie:CmdCallAppletMethod Method="OnClickClear" runat="server" />
 			</uie:button>
-			<uie:button id="btnClose" runat="server" />
+			<uie:button id="btnClose" runat="server">
+				<uie:CmdCloseWindow runat="server" />
+			</uie:button>
 		</uie:navbar>
 		<uie:tabpane id="tpLookupMessagingLog" runat="server">
 			<uie:TabPage id="tabLookupMessagingLogInbound" tabindex="0" Text="Inbox" runat="server" tabid="0">
+				<uie:CmdCallAppletMethod Method="Rule_SwapInboundLogTab" PageName="Inbound" runat="server" />
+				<uie:CmdCallAppletMethod Method="OnClickLookupMessagingLogInboundTab" runat="server" />
 				<uie:lookupdataview id="ldvInbound" DataGrid="LookupMessageLogGrid" CommitScope="ItemByItem" Inset="0px" BorderWidth="0px" BorderColor="Transparent" Library="WelririxBilling" ComponentMonikerName="InboxEntryLog"  SaveStateNames="txtToTime,txtFromTime,txtUserName,ddlStatus,tpLookupMessagingLog_Index,tabLookupMessagingLogInbound_Index" runat="server"/>
 			</uie:TabPage>
 			<uie:TabPage id="tabLookupMessagingLogOutbound" tabindex="1" Text="Outbox" runat="server" tabid="1">
+				<uie:CmdCallAppletMethod Method="Rule_SwapOutboundLogTab" PageName="Outbound" runat="server" />
+				<uie:CmdCallAppletMethod Method="OnClickLookupMessagingLogOutboundTab" runat="server" />
 				<uie:lookupdataview id="ldvOutbound" DataGrid="LookupMessageLogGrid" CommitScope="ItemByItem" Inset="0px" Library="WelririxBilling" ComponentMonikerName="OutboxEntryLog" SaveStateNames="txtToTime,txtFromTime,txtUserName,ddlStatus,tpLookupMessagingLog_Index,tabLookupMessagingLogOutbound_Index" runat="server" />
 			</uie:TabPage>
 		</uie:tabpane>

@@ -4,16 +4,10 @@ using System.Web.UI;
 using System.Web.UI.HtmlControls;
 using Welririx.Core.Business;
 using Welririx.UI.Web.Controls;
-using Welririx.UI.Web.StateManagement;
 using Welririx.Core;
 using Welririx.Core.AccessControl;
 using Welririx.Core.Security;
 using Welririx.Core.Messaging;
-using Welririx.Core.Config;
-using Welririx.Core.Configuration.ConfigurationData;
-using Welririx.Core.Configuration.ConfigurationService;
-using Welririx.Core.Data.SqlAdapters.Configuration;
-using Welririx.Core.Business.AddressCompletion.Configuration;
 
 namespace Welririx.Core.Messaging
 {

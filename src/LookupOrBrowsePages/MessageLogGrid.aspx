@@ -13,3 +13,11 @@
 	<link href="StyleSheets/IncludeClientStyle.css" type="text/css" rel="stylesheet" />
 </head>
 <body>
+	<form id="Form1" method="post" runat="server">
+		<uie:Grid ID="gdErrors" runat="server">
+			<uie:GridColumn ID="colCode" Text="Code" runat="server" />
+			<uie:GridColumn ID="colDescription" Text="Description" runat="server" />
+		</uie:Grid>
+	</form>
+</body>
+</html>

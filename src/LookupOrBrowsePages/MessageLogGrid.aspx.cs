@@ -7,13 +7,10 @@ using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 using Welririx.Core.Business;
 using Welririx.UI.Web.Controls;
-using Welririx.UI.Web.StateManagement;
 using Welririx.Core;
 using Welririx.Core.AccessControl;
 using Welririx.Core.Messaging;
-using Welririx.Core.ApplicationSetup;
 using Welririx.Core.Security;
-using Welririx.Core.Configuration.ConfigurationData;
 
 
 namespace Welririx.Core.Messaging

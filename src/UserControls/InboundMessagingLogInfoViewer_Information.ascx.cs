@@ -1,11 +1,9 @@
 using Welririx.Core.Business;
 using Welririx.Core.Data.Mapping;
-using Welririx.Core.Logging;
 using System;
 using System.Web;
 using System.Web.UI;
 using Welririx.UI.Web.Controls;
-using Welririx.UI.Web.StateManagement;
 
 
 namespace Welririx.Core.Messaging

@@ -2,8 +2,6 @@ using System;
 using System.Data;
 using System.Collections.Specialized;
 using Welririx.Core.AccessControl;
-using Welririx.Core.DataUtility20;
-using Welririx.Core.Workflow;
 
 using Welririx.UI.Web;
 using Welririx.UI.Web.Controls;

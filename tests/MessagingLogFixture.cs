@@ -83,15 +83,26 @@ namespace Welririx.Core.Messaging.Tests
         }
 
         /// <summary>
-        ///   The keys (first cells) of a grid's rows.
+        ///   The rows of a grid, as the desktop shows them.
         /// </summary>
-        protected string[] Keys(string gridId)
+        protected List<string> Rows(string gridId)
         {
             Output();
             Desktop.Show(gridId);
-            return Output().Skip(1).Select(r => r.Substring(2).Split('|')[0].Trim()).ToArray();
+            return Output().Skip(1).ToList();
         }
 
+        /// <summary>
+        ///   The keys (first cells) of a grid's rows.
+        /// </summary>
+        protected string Keys(string gridId)
+        {
+            return string.Join(" ", Rows(gridId).Select(r => r.Substring(2).Split('|')[0].Trim()));
+        }
+
+        /// <summary>
+        ///   An entry as the data file holds it now.
+        /// </summary>
         protected static T Entry<T>(long key) where T : MessageEntryLog
         {
             T entry = (T)ServerApplication.NewComponent(typeof(T).FullName, UserSecurityService.CurrentUser);

@@ -197,6 +197,7 @@ namespace Welririx.Core.Messaging.Tests
             Assert.Equal(InboundMessageStatus.Processed, entry.Status);
             Assert.Null(entry.Error);
             Assert.Equal("alice", entry.ReProcessedBy);
+            Assert.NotNull(entry.ReProcessedDate);
             Assert.NotNull(entry.CompletedProcessingDate);
         }
 

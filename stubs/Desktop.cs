@@ -246,9 +246,13 @@ namespace Welririx.UI.Web
         {
             applet.Context.SourceID = sourceId;
             applet.Context.ControlValues.Clear();
-            foreach (Control control in Views(applet).SelectMany(Descendants).Where(c => c.ID != null && ValueOf(c) != null))
+            foreach (Control control in Views(applet).SelectMany(Descendants).Where(c => c.ID != null))
             {
-                applet.Context.ControlValues[applet.GetDecoratedName(control.ID)] = ValueOf(control);
+                object value = ValueOf(control);
+                if (value != null)
+                {
+                    applet.Context.ControlValues[applet.GetDecoratedName(control.ID)] = value;
+                }
             }
 
             Result res = rule();

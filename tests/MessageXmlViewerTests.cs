@@ -38,7 +38,7 @@ namespace Welririx.Core.Messaging.Tests
             {
                 Assert.Equal("Invoice", Get(url).Name.LocalName);
                 Assert.Equal("Unable to show formatted xml. There was no data found to show.", Get(url.Replace("key=12", "key=99")).Value);
-                Assert.Equal("Could not find value for key: 'key'.", Get(url.Replace("&key=12", "")).Element("message").Value);
+                Assert.Equal("An unhandled exception has occurred, contact Support and include the application's log for further assistance.", Get(url.Replace("&key=12", "")).Value);
             }
             finally
             {

@@ -1,3 +1,6 @@
+using System.Collections.Specialized;
+using Welririx.Core.Security;
+using Welririx.UI.Web.Controls;
 using Xunit;
 
 namespace Welririx.Core.Messaging.Tests
@@ -77,6 +80,22 @@ namespace Welririx.Core.Messaging.Tests
 
             Assert.Contains("window: http://127.0.0.1:8080/InboundMessagingLogInfoViewer.aspx", Output());
             Assert.Equal("ebNoun: Order", Show("ebNoun"));
+        }
+
+        [Fact]
+        public void RefreshOnALaterRequestFillsThePostedGrid()
+        {
+            Grid inbound = new Grid(), outbound = new Grid();
+            new InboundMessagingLogToDoListApplet().InitializeToDoListGrid(inbound, UserSecurityService.CurrentUser, new StringDictionary());
+            new OutboundMessagingLogToDoListApplet().InitializeToDoListGrid(outbound, UserSecurityService.CurrentUser, new StringDictionary());
+            Entry<InboxEntryLog>(14).Ignore();
+            Entry<OutboxEntryLog>(24).Ignore();
+
+            new InboundMessagingLogToDoListApplet().UpdateToDoListGrid(inbound.ID, inbound.State, UserSecurityService.CurrentUser, new StringDictionary());
+            new OutboundMessagingLogToDoListApplet().UpdateToDoListGrid(outbound.ID, outbound.State, UserSecurityService.CurrentUser, new StringDictionary());
+
+            Assert.Equal("11", Assert.Single(inbound.State.Rows).Key);
+            Assert.Equal("21", Assert.Single(outbound.State.Rows).Key);
         }
     }
 }

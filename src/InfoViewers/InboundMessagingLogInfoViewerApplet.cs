@@ -225,7 +225,7 @@ namespace Welririx.Core.Messaging
                 IInboxEntryLog inboundMessagingLogInfoViewerInboxEntryLog = CompList.GetByID(m_INBOXENTRYLOG) as IInboxEntryLog;
 
                 // Update the modified properties.
-                if (inboundMessagingLogInfoViewerInboxEntryLog != null && inboundMessagingLogInfoViewerInboxEntryLog.InboxEntryLogKey > 1) //1 += componenet is saved.
+                if (inboundMessagingLogInfoViewerInboxEntryLog != null && inboundMessagingLogInfoViewerInboxEntryLog.InboxEntryLogKey >= 1) //1 += componenet is saved.
                 {
                     inboundMessagingLogInfoViewerInboxEntryLog.MessageModifiedDateTime = DateTime.Now;
                     inboundMessagingLogInfoViewerInboxEntryLog.MessageModifiedBy = CurrentUser.UserName;

@@ -224,7 +224,7 @@ namespace Welririx.Core.Messaging
                 IOutboxEntryLog outboundMessagingLogInfoViewerOutboxEntryLog = CompList.GetByID(m_OUTBOXENTRYLOG) as IOutboxEntryLog;
 
                 // Update the modified properties.
-                if (outboundMessagingLogInfoViewerOutboxEntryLog != null && outboundMessagingLogInfoViewerOutboxEntryLog.OutboxEntryLogKey > 1) //1 += componenet is saved.
+                if (outboundMessagingLogInfoViewerOutboxEntryLog != null && outboundMessagingLogInfoViewerOutboxEntryLog.OutboxEntryLogKey >= 1) //1 += componenet is saved.
                 {
                     outboundMessagingLogInfoViewerOutboxEntryLog.MessageModifiedDateTime = DateTime.Now;
                     outboundMessagingLogInfoViewerOutboxEntryLog.MessageModifiedBy = CurrentUser.UserName;

@@ -66,8 +66,6 @@ namespace Welririx.Core.Messaging
                 XmlElement error = document.AppendChild(document.CreateElement("Error")) as XmlElement;
                 // Do not expose the exception (ex.Message) to the client application, this information may be confidential.
                 error.InnerText = string.Format("An unhandled exception has occurred, contact Support and include the application's log for further assistance.");
-                XmlElement message = error.AppendChild(document.CreateElement("message")) as XmlElement;
-                message.InnerText = ex.Message;
 
                 // Log exception detail for support (exception message will remain under 'error' result element, only referenced for support)
                 Result result = new Result(-1, ResultSeverity.Error, ex);

@@ -59,7 +59,7 @@ namespace Welririx.Core.Messaging
             public const long NOTFOUNDControl = 1;
             public const long FAILEDOperation = 2;
             public const long FAILEDLoad = 3;
-            public static long NULLComponent;
+            public static long NULLComponent = 4;
         }
 
         /// <summary>
@@ -444,7 +444,7 @@ namespace Welririx.Core.Messaging
 
             if (res.IsSuccess)
             {
-                res += _grdInboxEntryLog.AddData(inboxEntryLog);
+                res += gridState.AddData(inboxEntryLog);
             }
 
             return (res);

@@ -283,7 +283,7 @@ namespace Welririx.Core.Messaging
             }
 
             CmdSetActionButtonMenuItems acButtonMenus = new CmdSetActionButtonMenuItems("btnAction", true, true);
-            res = Page.AddCommand(acButtonMenus);
+            res += Page.AddCommand(acButtonMenus);
 
             if (CurrentUser.HasAccess(accid_ReProcessMessage))
             {
@@ -331,7 +331,7 @@ namespace Welririx.Core.Messaging
             }
 
             CmdSetActionButtonMenuItems acButtonMenus = new CmdSetActionButtonMenuItems("btnAction", true, true);
-            res = Page.AddCommand(acButtonMenus);
+            res += Page.AddCommand(acButtonMenus);
 
             if (CurrentUser.HasAccess(accid_ReSubmitMessage))
             {
@@ -570,8 +570,9 @@ namespace Welririx.Core.Messaging
                             string sStatus = Converter.CastToString(grRow.Cells["gcStatus"].Value);
                             if (sStatus == InboundMessageStatus.Failed.ToString())
                             {
-                                res += loEntryLog.LoadByKey();
-                                if (res.IsSuccess && !res.IsNoDataFound)
+                                Result loadRes = loEntryLog.LoadByKey();
+                                res += loadRes;
+                                if (loadRes.IsSuccess && !loadRes.IsNoDataFound)
                                 {
                                     res +=  loEntryLogs.Add(loEntryLog);
                                 }
@@ -646,8 +647,9 @@ namespace Welririx.Core.Messaging
                                 sStatus == OutboundMessageStatus.ReSubmitError.ToString() ||
                                 sStatus == OutboundMessageStatus.NoResponse.ToString())
                             {
-                                res += loEntryLog.LoadByKey();
-                                if (res.IsSuccess && !res.IsNoDataFound)
+                                Result loadRes = loEntryLog.LoadByKey();
+                                res += loadRes;
+                                if (loadRes.IsSuccess && !loadRes.IsNoDataFound)
                                 {
                                     res += loEntryLogs.Add(loEntryLog);
                                 }

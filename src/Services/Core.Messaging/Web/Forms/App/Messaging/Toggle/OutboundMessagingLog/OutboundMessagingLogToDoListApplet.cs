@@ -36,9 +36,9 @@ namespace Welririx.Core.Messaging
             public const long FAILEDLoad = 3;
 
             /// <summary>
-            /// Result code for a component being NULL
+            /// Result code for a component being NULL (value = 4).
             /// </summary>
-            public static long NULLComponent;
+            public static long NULLComponent = 4;
         }
 
         #endregion Result Codes
@@ -387,7 +387,7 @@ namespace Welririx.Core.Messaging
 
             if (result.IsSuccess)
             {
-                result += _grdOutboxEntryLog.AddData(outboxEntryLogs);
+                result += gridState.AddData(outboxEntryLogs);
             }
 
             return result;

@@ -67,7 +67,7 @@ namespace Welririx.Core.Messaging
                 // Do not expose the exception (ex.Message) to the client application, this information may be confidential.
                 error.InnerText = string.Format("An unhandled exception has occurred, contact Support and include the application's log for further assistance.");
 
-                // Log exception detail for support (exception message will remain under 'error' result element, only referenced for support)
+                // Log exception detail for support (the exception message stays in the logged result, only referenced for support)
                 Result result = new Result(-1, ResultSeverity.Error, ex);
             }
 

@@ -1,5 +1,5 @@
 <%@ Page Language="C#" Inherits="Welririx.Core.Messaging.InboundMessagingLogInfoViewer" CodeBehind="InboundMessagingLogInfoViewer.aspx.cs" AutoEventWireup="false"%>
-<%@ Register TagPrefix="uih" Namespace="Welririx.UI.Web.Controls" Assembly="Welririx.UI.Web, Version=8.2.0.0, Culture=neutral, PublicKeyToken=9b6d4539508423e9" %>
+<%@ Register TagPrefix="uie" Namespace="Welririx.UI.Web.Controls" Assembly="Welririx.UI.Web, Version=8.2.0.0, Culture=neutral, PublicKeyToken=9b6d4539508423e9" %>
 <!DOCTYPE HTML>
 <html>
 <head>	

@@ -2,7 +2,7 @@
 <uie:EditBox ID="ebNoun" Bind="InboxEntryLog.Noun" ReadOnly="true" runat="server" />
 <uie:EditBox ID="ebVerb" Bind="InboxEntryLog.Verb" ReadOnly="true" runat="server" />
 <uie:EditBox ID="ebStatus" Bind="InboxEntryLog.Status" ReadOnly="true" runat="server" />
-<uie:EditBox ID="ebStardedDate" Bind="InboxEntryLog.BeginProcessingDate" ReadOnly="true" runat="server" />
+<uie:EditBox ID="ebStartedDate" Bind="InboxEntryLog.BeginProcessingDate" ReadOnly="true" runat="server" />
 <uie:EditBox ID="ebCompletedDate" Bind="InboxEntryLog.CompletedProcessingDate" ReadOnly="true" runat="server" />
 <uie:EditBox ID="ebReProcessedDate" Bind="InboxEntryLog.ReProcessedDate" ReadOnly="true" runat="server" />
 <uie:EditBox ID="ebReProcessedBy" Bind="InboxEntryLog.ReProcessedBy" ReadOnly="true" runat="server" />

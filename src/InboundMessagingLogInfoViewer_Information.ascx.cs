@@ -13,7 +13,7 @@ namespace Welririx.Core.Messaging
         protected EditBox ebNoun;
         protected EditBox ebVerb;
         protected EditBox ebStatus;
-        protected EditBox ebStardedDate;
+        protected EditBox ebStartedDate;
         protected EditBox ebCompletedDate;
         protected EditBox ebReProcessedDate;
         protected EditBox ebReProcessedBy;

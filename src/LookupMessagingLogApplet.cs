@@ -166,19 +166,19 @@ namespace Welririx.Core.Messaging
             }            
             else if (CurrentPage == MessagingLogAppletPage.MessageLogGrid)
             {
-                Grid lgGridState = (Grid)FindControl(GetDecoratedName("gdErrors"));
+                Grid lgErrors = (Grid)FindControl(GetDecoratedName("gdErrors"));
 
-                if (lgGridState != null)
+                if (lgErrors != null)
                 {
-                    Result[] laCriterionCollection = GetStateValue<Result[]>(_ActionResults);
+                    Result[] laFailedResults = GetStateValue<Result[]>(_ActionResults);
                     int index = 0;
 
-                    foreach (Result laCriteria in laCriterionCollection)
+                    foreach (Result failedResult in laFailedResults)
                     {
-                        string row = lgGridState.AddRow(index++.ToString());
+                        string row = lgErrors.AddRow(index++.ToString());
 
-                        lgGridState.SetCellData(row, "colCode", laCriteria.Code);
-                        lgGridState.SetCellData(row, "colDescription", laCriteria.Description);
+                        lgErrors.SetCellData(row, "colCode", failedResult.Code);
+                        lgErrors.SetCellData(row, "colDescription", failedResult.Description);
                     }
                 }
             }
@@ -287,8 +287,8 @@ namespace Welririx.Core.Messaging
 
             if (CurrentUser.HasAccess(accid_ReProcessMessage))
             {
-                MenuCommand reproceesMenu = new MenuCommand("Reprocess Selected Message(s)", "OnClickReProcess");
-                acButtonMenus.AddMenuItem(reproceesMenu);
+                MenuCommand reprocessMenu = new MenuCommand("Reprocess Selected Message(s)", "OnClickReProcess");
+                acButtonMenus.AddMenuItem(reprocessMenu);
             }
 
             if (CurrentUser.HasAccess(accid_IgnoreMessage))
@@ -452,19 +452,19 @@ namespace Welririx.Core.Messaging
                 case "Inbound":
                     #region Inbound
 
-                    GridState granState;
+                    GridState inboundGridState;
                     IInboxEntryLog loInboundEntryLog;
 
-                    granState = GetControlValueContaining(_INBOUNDMESSAGELOGGrid) as GridState;
+                    inboundGridState = GetControlValueContaining(_INBOUNDMESSAGELOGGrid) as GridState;
 
-                    if (granState != null)
+                    if (inboundGridState != null)
                     {
-                        if (granState.SelectedRows.Count > 0)
+                        if (inboundGridState.SelectedRows.Count > 0)
                         {
-                            foreach (GridState.GridRow grs in granState.SelectedRows)
+                            foreach (GridState.GridRow grRow in inboundGridState.SelectedRows)
                             {
                                 loInboundEntryLog = NewComponent<IInboxEntryLog>(CurrentUser);
-                                loInboundEntryLog.InboxEntryLogKey = Converter.CastToInt(grs.Cells[0].Value);
+                                loInboundEntryLog.InboxEntryLogKey = Converter.CastToInt(grRow.Cells[0].Value);
 
                                 res += loInboundEntryLog.LoadByKey();
                                 res += loInboundEntryLog.Ignore();
@@ -477,7 +477,7 @@ namespace Welririx.Core.Messaging
                             }
                             if (res.IsSuccess)
                             {
-                                res += granState.Refresh(true);
+                                res += inboundGridState.Refresh(true);
                             }
                         }
                         else
@@ -497,19 +497,19 @@ namespace Welririx.Core.Messaging
                 case "Outbound":
                     #region Outbound
 
-                    GridState gouState;
+                    GridState outboundGridState;
                     IOutboxEntryLog loOutboundEntryLog;
 
-                    gouState = GetControlValueContaining(_OUTBOUNDMESSAGELOGGrid) as GridState;
+                    outboundGridState = GetControlValueContaining(_OUTBOUNDMESSAGELOGGrid) as GridState;
 
-                    if (gouState != null)
+                    if (outboundGridState != null)
                     {
-                        if (gouState.SelectedRows.Count > 0)
+                        if (outboundGridState.SelectedRows.Count > 0)
                         {
-                            foreach (GridState.GridRow grs in gouState.SelectedRows)
+                            foreach (GridState.GridRow grRow in outboundGridState.SelectedRows)
                             {
                                 loOutboundEntryLog = NewComponent<IOutboxEntryLog>(CurrentUser);
-                                loOutboundEntryLog.OutboxEntryLogKey = Converter.CastToInt(grs.Cells[0].Value);
+                                loOutboundEntryLog.OutboxEntryLogKey = Converter.CastToInt(grRow.Cells[0].Value);
 
                                 res += loOutboundEntryLog.LoadByKey();
                                 res += loOutboundEntryLog.Ignore();
@@ -522,7 +522,7 @@ namespace Welririx.Core.Messaging
                             }
                             if (res.IsSuccess)
                             {
-                                res += gouState.Refresh(true);
+                                res += outboundGridState.Refresh(true);
                             }
                         }
                         else
@@ -1048,13 +1048,13 @@ namespace Welririx.Core.Messaging
                                                       searchString));
                 }
 
-                string sOutboudMessageStatus = Converter.CastToString(GetControlValueContaining(_OUTBOUNDSTATUSDropdownBox));
+                string sOutboundMessageStatus = Converter.CastToString(GetControlValueContaining(_OUTBOUNDSTATUSDropdownBox));
                 
-                if ((sOutboudMessageStatus != null) &&
-                    (!string.IsNullOrWhiteSpace(sOutboudMessageStatus)) &&
-                    (sOutboudMessageStatus != "None"))
+                if ((sOutboundMessageStatus != null) &&
+                    (!string.IsNullOrWhiteSpace(sOutboundMessageStatus)) &&
+                    (sOutboundMessageStatus != "None"))
                 {
-                    OutboundMessageStatus outMessageStatus = (OutboundMessageStatus)Enum.Parse(typeof(OutboundMessageStatus), sOutboudMessageStatus);
+                    OutboundMessageStatus outMessageStatus = (OutboundMessageStatus)Enum.Parse(typeof(OutboundMessageStatus), sOutboundMessageStatus);
                     int outMessageStatusIndex = Converter.CastToInt(outMessageStatus);
                     if (outMessageStatusIndex != NullDefault.IntDefault)
                     {

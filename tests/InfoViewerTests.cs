@@ -13,7 +13,7 @@ namespace Welririx.Core.Messaging.Tests
             Desktop.Open(InboundViewer, 11L);
 
             Assert.Equal("ebStatus: Failed", Show("ebStatus"));
-            Assert.Equal("ebStardedDate: 12/01/2026 09:00:01", Show("ebStardedDate"));
+            Assert.Equal("ebStartedDate: 12/01/2026 09:00:01", Show("ebStartedDate"));
             Assert.Equal("btnEdit:  (disabled)", Show("btnEdit"));
 
             Desktop.Click("tpMessageXml");

@@ -159,8 +159,7 @@ namespace Welririx.Core.Messaging
 
                     if (result.IsSuccess)
                     {
-                        IOutboxEntryLogCollection outboxEntryLogs =
-                            null;
+                        IOutboxEntryLogCollection outboxEntryLogs = null;
                         result += LoadOutboxEntryLog(out outboxEntryLogs);
 
                         if (result.IsSuccess)
@@ -210,7 +209,7 @@ namespace Welririx.Core.Messaging
                         {
                             result += MessagingService.ReSubmit(outboxEntryLogs);
 
-                            if (!result.IsSuccess && result.Severity <= ResultSeverity.ERROR)
+                            if (!result.IsSuccess && result.Severity <= ResultSeverity.Error)
                             {
                                 result = OpenMessageLog(result);
                             }
@@ -221,14 +220,13 @@ namespace Welririx.Core.Messaging
                         result +=
                             new Result(this,
                                 AppletResultCodes.NULLComponent,
-                                    ResultSeverity.CRITICAL_ERROR,
+                                    ResultSeverity.Critical,
                                     "Null OutboxEntryLogCollection Object in OnClickReSubmit");
                     }
 
                     if (result.IsSuccess)
                     {
-                        IOutboxEntryLogCollection loadedOutboxEntryLogs =
-                            null;
+                        IOutboxEntryLogCollection loadedOutboxEntryLogs = null;
                         result += LoadOutboxEntryLog(out loadedOutboxEntryLogs);
 
                         if (result.IsSuccess)
@@ -276,7 +274,7 @@ namespace Welririx.Core.Messaging
 
             GridColumn column = new GridColumn("gcOutboxEntryLogKey", "OutboxEntryLogKey");
 
-            column.DataType = DataType.INTEGER;
+            column.DataType = DataType.Integer;
             column.HideAlways = true;
             column.Bind = "OutboxEntryLog.OutboxEntryLogKey";
             column.ToolTip = "Outbox Entry Log Key";
@@ -285,14 +283,14 @@ namespace Welririx.Core.Messaging
 
             column = new GridColumn("gcMessageId", "MessageId");
 
-            column.DataType = DataType.INTEGER;
+            column.DataType = DataType.Integer;
             column.HideAlways = true;
             column.Bind = "OutboxEntryLog.MessageId";
             column.ToolTip = "Outbox Entry Message Id";
             _grdOutboxEntryLog.Columns.Add(column);
 
             column = new GridColumn("gcNoun", "Noun");
-            column.DataType = DataType.STRING;
+            column.DataType = DataType.String;
             column.Width = new System.Web.UI.WebControls.Unit(100, System.Web.UI.WebControls.UnitType.Pixel);
             column.ToolTip = "Message Noun";
             column.Bind = "OutboxEntryLog.Noun";
@@ -301,14 +299,14 @@ namespace Welririx.Core.Messaging
             _grdOutboxEntryLog.Columns.Add(column);
 
             column = new GridColumn("gcVerb", "Verb");
-            column.DataType = DataType.STRING;
+            column.DataType = DataType.String;
             column.Width = new System.Web.UI.WebControls.Unit(70, System.Web.UI.WebControls.UnitType.Pixel);
             column.ToolTip = "Message Verb";
             column.Bind = "OutboxEntryLog.Verb";
             _grdOutboxEntryLog.Columns.Add(column);
 
             column = new GridColumn("gcStatus", "Status");
-            column.DataType = DataType.MONIKER;
+            column.DataType = DataType.Enumerator;
             column.Width = new System.Web.UI.WebControls.Unit(100, System.Web.UI.WebControls.UnitType.Pixel);
             column.ToolTip = "Message Status";
             column.Bind = "OutboxEntryLog.Status";
@@ -316,30 +314,29 @@ namespace Welririx.Core.Messaging
             _grdOutboxEntryLog.Columns.Add(column);
 
             column = new GridColumn("gcCreated", "Created");
-            column.DataType = DataType.DATETIME;
-            column.Format = Welririx.UI.Web.Controls.EditBox.TextFormats.DBETTime;
+            column.DataType = DataType.DateTime;
+            column.Format = Welririx.UI.Web.Controls.EditBox.TextFormats.ddMMMyyHHmm;
             column.Width = new System.Web.UI.WebControls.Unit(70, System.Web.UI.WebControls.UnitType.Pixel);
             column.ToolTip = "Message Created Date";
             column.Bind = "OutboxEntryLog.CreatedDateTime";
             _grdOutboxEntryLog.Columns.Add(column);
 
             column = new GridColumn("gcReSubmitted", "Resubmitted");
-            column.DataType = DataType.DATETIME;
-            column.Format = Welririx.UI.Web.Controls.EditBox.TextFormats.DBETTime;
+            column.DataType = DataType.DateTime;
+            column.Format = Welririx.UI.Web.Controls.EditBox.TextFormats.ddMMMyyHHmm;
             column.Width = new System.Web.UI.WebControls.Unit(70, System.Web.UI.WebControls.UnitType.Pixel);
             column.ToolTip = "Message Resubmitted Date";
             column.Bind = "OutboxEntryLog.ReSubmittedDate";
             _grdOutboxEntryLog.Columns.Add(column);
 
             column = new GridColumn("gcReSubmittedBy", "Resubmitted By");
-            column.DataType = DataType.STRING;
+            column.DataType = DataType.String;
             column.Width = new System.Web.UI.WebControls.Unit(80, System.Web.UI.WebControls.UnitType.Pixel);
             column.ToolTip = "Message Resubmitted By";
             column.Bind = "OutboxEntryLog.ReSubmittedBy";
             _grdOutboxEntryLog.Columns.Add(column);
 
-            IOutboxEntryLogCollection outboxEntryLogs =
-                null;
+            IOutboxEntryLogCollection outboxEntryLogs = null;
             result += LoadOutboxEntryLog(out outboxEntryLogs);
 
             if (result.IsSuccess)
@@ -376,13 +373,11 @@ namespace Welririx.Core.Messaging
             return result;
         }
 
-        public Result UpdateToDoListGrid
-            (string gridId, GridState gridState, IAccessUser user, StringDictionary parameters)
+        public Result UpdateToDoListGrid(string gridId, GridState gridState, IAccessUser user, StringDictionary parameters)
         {
             Result result = Result.Success;
 
-            IOutboxEntryLogCollection outboxEntryLogs =
-                null;
+            IOutboxEntryLogCollection outboxEntryLogs = null;
             result += LoadOutboxEntryLog(out outboxEntryLogs);
 
             if (result.IsSuccess)
@@ -443,7 +438,7 @@ namespace Welririx.Core.Messaging
                 result +=
                     new Result(this,
                         AppletResultCodes.NULLComponent,
-                            ResultSeverity.CRITICAL_ERROR,
+                            ResultSeverity.Critical,
                                 "OutboxEntryLogCollection component is NULL in LoadOutboxEntryLog.");
             }
 

@@ -73,8 +73,7 @@ namespace Welririx.UI.Web.Controls
     {
         public enum TextFormats
         {
-            ddMMMyyHHmm,
-            DBETTime
+            ddMMMyyHHmm
         }
 
         public string Bind { get; set; }
@@ -114,13 +113,9 @@ namespace Welririx.UI.Web.Controls
     public enum DataType
     {
         Integer,
-        INTEGER = Integer,
         String,
-        STRING = String,
         DateTime,
-        DATETIME = DateTime,
-        Enumerator,
-        MONIKER
+        Enumerator
     }
 
     public class GridColumn : WebControl

@@ -28,9 +28,7 @@ namespace Welririx.Core
         Information = 1,
         Warning = 2,
         Error = 3,
-        ERROR = Error,
-        Critical = 4,
-        CRITICAL_ERROR = Critical
+        Critical = 4
     }
 
     /// <summary>

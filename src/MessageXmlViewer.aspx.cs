@@ -65,10 +65,10 @@ namespace Welririx.Core.Messaging
                 document = new XmlDocument();
                 XmlElement error = document.AppendChild(document.CreateElement("Error")) as XmlElement;
                 // Do not expose the exception (ex.Message) to the client application, this information may be confidential.
-                error.InnerText = string.Format("An unhandled exception has occurred, contact Support and include the application's log for further assistance.");
+                error.InnerText = "An unhandled exception has occurred, contact Support and include the application's log for further assistance.";
 
                 // Log exception detail for support (the exception message stays in the logged result, only referenced for support)
-                Result result = new Result(-1, ResultSeverity.Error, ex);
+                new Result(-1, ResultSeverity.Error, ex);
             }
 
             return document;
